@@ -62,7 +62,7 @@ namespace PasswordGenerator
             }
         }
 
-        static string GeneratePassword(int length, bool includeUppercase, bool includeDigits, bool includeSpecial)
+        internal static string GeneratePassword(int length, bool includeUppercase, bool includeDigits, bool includeSpecial)
         {
             StringBuilder charSet = new StringBuilder("abcdefghijklmnopqrstuvwxyz");
             if (includeUppercase) charSet.Append("ABCDEFGHIJKLMNOPQRSTUVWXYZ");
@@ -84,7 +84,7 @@ namespace PasswordGenerator
             }
         }
 
-        static void SavePasswordToFile(string password)
+        internal static void SavePasswordToFile(string password)
         {
             string filePath = "passwords.txt";
             try
